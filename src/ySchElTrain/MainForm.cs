@@ -38,18 +38,28 @@ namespace ySchElTrain
 		private System.Windows.Forms.MenuItem miTrainByTime;
 
 
+		/// <summary>
+		/// Конструктор.
+		/// </summary>
+		public MainForm()
+		{
+			InitializeComponent();
+			InitMainView();
+		}
+
 		public void InitMainView()
 		{
 			LstGrid					= new OpenNETCF.Windows.Forms.yMixGrid();
 			LstGrid.Location		= new System.Drawing.Point(2, 2);
-			LstGrid.Size			= new System.Drawing.Size(Width-4, Height-4);
+			LstGrid.Size			= new System.Drawing.Size(ClientSize.Width-4, ClientSize.Height-4);
 			LstGrid.LineColor		= System.Drawing.Color.Black;
 			Controls.Add(LstGrid);
 			LstGrid.ShowLines = true;
 			LstGrid.Click				+= new EventHandler(ItemClick);
+			LstGrid.ContextMenu			= mnSelectTime;
 			LstGrid.Focus();
 
-			m_AppSettings					= new yXMLAppSettings(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase + ".xml");
+			m_AppSettings					= new yXMLAppSettings(System.Reflection.Assembly.GetExecutingAssembly().Location + ".xml");
 			string strPointMinuteBefore		= m_AppSettings.GetNamedValue("common", "point_before",	true);
 			string strPointMimuteAfter		= m_AppSettings.GetNamedValue("common", "point_after",	true);
 			// Both values are parsed first, so a bad value in either leaves both defaults (60 and
@@ -122,7 +132,7 @@ namespace ySchElTrain
 			// 
 			// openFileDlg
 			// 
-			this.openFileDlg.Filter = "\"Расписание (ver. 1.0 *.et1)|*.et1|Все файлы (*.*)|*.*\"";
+			this.openFileDlg.Filter = "Расписание (ver. 1.0 *.et1)|*.et1|Все файлы (*.*)|*.*";
 			// 
 			// imgLstToolBar20
 			// 
@@ -217,6 +227,7 @@ namespace ySchElTrain
 		/// <summary>
 		/// The main entry point for the application.
 		/// </summary>
+		[STAThread]
 		static void Main()
 		{
 			MainForm frmMain		= new MainForm();
@@ -340,6 +351,7 @@ namespace ySchElTrain
 		/// </summary>
 		protected void AddRowEmpty()
 			{
+			LstGrid.RowItems.Clear();
 			OpenNETCF.Windows.Forms.yMixRowItem rowItem = new OpenNETCF.Windows.Forms.yMixRowItem();
             OpenNETCF.Windows.Forms.yMixCellItem li = rowItem.CellItems.Add("", new Font("Tahoma", 8, FontStyle.Bold), Color.Red);
 			li.textAlign		= HorizontalAlignment.Center;

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using OpenNETCF.Win32;
 using OpenNETCF.Windows.Forms;
 
 namespace ySchElTrain
@@ -44,9 +43,9 @@ namespace ySchElTrain
 
 			// разметка
 			LstGrid.Location = new Point(2, 2);
-			// The grid fills the form's size less a two-pixel margin on each side, so it depends
-			// on the form already having its size when this runs from the constructor.
-			LstGrid.Size = new Size(this.Width - 4, this.Height - 4);
+			// The grid fills the form's client area less a two-pixel margin on each side, so it
+			// depends on the form already having its size when this runs from the constructor.
+			LstGrid.Size = new Size(this.ClientSize.Width - 4, this.ClientSize.Height - 4);
 
 			// оформление
 			LstGrid.LineColor = Color.Black;
