@@ -22,7 +22,7 @@ namespace ySchElTrain.Tests
 		}
 
 		[Fact]
-		public void ClickSelectsTheRowUnderThePointerAndRaisesClick()
+		public void LeftClickSelectsTheRowUnderThePointerAndRaisesClickRightClickDoesNot()
 		{
 			yMixGrid grid = NewGrid(3);
 			int clicks = 0;
@@ -31,6 +31,10 @@ namespace ySchElTrain.Tests
 
 			Ui.MouseClick(grid, 10, grid.ItemHeight * 2 + 1);
 
+			Assert.Equal(2, grid.SelectedIndex);
+			Assert.Equal(1, clicks);
+
+			Ui.MouseClick(grid, 10, 1, true);
 			Assert.Equal(2, grid.SelectedIndex);
 			Assert.Equal(1, clicks);
 		}

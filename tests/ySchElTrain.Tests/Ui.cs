@@ -201,14 +201,15 @@ namespace ySchElTrain.Tests
 		}
 
 		/// <summary>
-		/// Щелчок мышью в точке (x, y) списка через его оконную процедуру.
+		/// Щелчок мышью (левой или правой кнопкой) в точке (x, y) через оконную процедуру.
 		/// </summary>
-		public static void MouseClick(Control control, int x, int y)
+		public static void MouseClick(Control control, int x, int y, bool right = false)
 		{
 			MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
 			IntPtr pos = (IntPtr)((y << 16) | x);
-			wndProc.Invoke(control, new object[] { Message.Create(control.Handle, 0x0201, (IntPtr)1, pos) });
-			wndProc.Invoke(control, new object[] { Message.Create(control.Handle, 0x0202, IntPtr.Zero, pos) });
+			int down = right ? 0x0204 : 0x0201;
+			wndProc.Invoke(control, new object[] { Message.Create(control.Handle, down, (IntPtr)(right ? 2 : 1), pos) });
+			wndProc.Invoke(control, new object[] { Message.Create(control.Handle, down + 1, IntPtr.Zero, pos) });
 		}
 
 		/// <summary>

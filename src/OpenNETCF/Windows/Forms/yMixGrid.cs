@@ -339,9 +339,9 @@ namespace OpenNETCF.Windows.Forms
 						{
 							if(j == item.CellItems.Count-1)
 							{
-								// The last cell may use the rest of the control width, so it is
-								// cut only at the right edge of the control.
-								drawString = this.TruncateString(e.Graphics, currentFont, drawString, (int)this.Width - drawRect.X, "...");
+								// The last cell may use the rest of the row width, so it is cut
+								// only at the right edge of the row, left of the scroll bar.
+								drawString = this.TruncateString(e.Graphics, currentFont, drawString, e.Bounds.Right - drawRect.X, "...");
 							}
 							else
 							{
