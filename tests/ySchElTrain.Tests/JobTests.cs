@@ -24,11 +24,20 @@ namespace ySchElTrain.Tests
 				"ежедневно|Тверь=05:00|Химки=06:00|Москва=06:30");
 		}
 
+		/// <summary>
+		/// Запуск с запомненным файлом и пунктами Москва - Тверь для него.
+		/// </summary>
+		static MainForm StartOn(string file, string minutes)
+		{
+			string block = System.IO.Path.GetFileNameWithoutExtension(file);
+			Ui.WriteSettings("<settings><common><last_open_file value=\"" + file + "\"/>" + minutes + "</common><" + block +
+				"><point_a value=\"Москва\"/><point_b value=\"Тверь\"/></" + block + "></settings>");
+			return Ui.Start();
+		}
+
 		static MainForm StartOnLine(string minutes)
 		{
-			Ui.WriteSettings("<settings><common><last_open_file value=\"" + Line() + "\"/>" + minutes +
-				"</common><line><point_a value=\"Москва\"/><point_b value=\"Тверь\"/></line></settings>");
-			return Ui.Start();
+			return StartOn(Line(), minutes);
 		}
 
 		static string Setting(string block, string name)
@@ -159,12 +168,10 @@ namespace ySchElTrain.Tests
 		[Fact]
 		public void NearTimeFilterUsesTheSavedMinutes()
 		{
-			Ui.WriteSettings(null);
 			DateTime now = DateTime.Now;
 			string[] times = { now.AddMinutes(-30).ToString("HH:mm"), now.AddMinutes(30).ToString("HH:mm"), now.AddMinutes(180).ToString("HH:mm") };
 			string file = Ui.WriteTimetable("near", "a|Москва=" + times[0] + "|Тверь=23:59", "b|Москва=" + times[1] + "|Тверь=23:59", "c|Москва=" + times[2] + "|Тверь=23:59");
-			Ui.WriteSettings("<settings><common><last_open_file value=\"" + file + "\"/></common><near><point_a value=\"Москва\"/><point_b value=\"Тверь\"/></near></settings>");
-			MainForm form = Ui.Start();
+			MainForm form = StartOn(file, "");
 			Ui.WithDialog<ElTrSettingsForm>(dlg =>
 			{
 				Assert.Equal(60, dlg.BeforeMinute);
