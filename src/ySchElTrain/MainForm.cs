@@ -259,25 +259,30 @@ namespace ySchElTrain
 				}
 
 			}
-			m_eTrDoc			= new yETrDoc();
+			// The file is read into a new document, which replaces the current one only after a
+			// successful load.
+			yETrDoc eTrDoc		= new yETrDoc();
 			try
 			{
 				// The name is taken from the dialog, not from strFileName, because after
 				// ShowDialog the dialog holds the chosen file.
 				strFileName			= openFileDlg.FileName;
-				if (m_eTrDoc.Load(strFileName))
+				if (eTrDoc.Load(strFileName))
 				{
+					m_eTrDoc		= eTrDoc;
 					// Saved stations are keyed by the file name without extension, so each
 					// timetable file remembers its own pair A and B.
 					string strTmp	= Path.GetFileNameWithoutExtension(strFileName);
 					string strA		= m_AppSettings.GetNamedValue(strTmp, "point_a", true);
 					string strB		= m_AppSettings.GetNamedValue(strTmp, "point_b", true);
 					// If either saved station is absent from this file, a prompt to set A and B is
-					// shown instead of trains. The load still counts as a success, so the file is
-					// remembered.
+					// shown instead of trains and the file's own saved pair becomes current. The load
+					// still counts as a success, so the file is remembered.
 					if (!m_eTrDoc.PointExists(strA) || !m_eTrDoc.PointExists(strB))
 					{
 						AddRowEmpty();
+						m_strPointA		= strA;
+						m_strPointB		= strB;
 						bRet			= true;
 					}
 					else
@@ -320,6 +325,7 @@ namespace ySchElTrain
 				selAB.Dispose();
 				return true;
 			}
+			selAB.Dispose();
 			return false;
 		}
 
@@ -329,6 +335,7 @@ namespace ySchElTrain
 			TrainInfoDlg dlg = new TrainInfoDlg();
 			dlg.SetTrain(train, m_strPointA, m_strPointB);
 			dlg.ShowDialog();
+			dlg.Dispose();
 		}
 
 		/// <summary>
@@ -337,7 +344,8 @@ namespace ySchElTrain
 		/// </summary>
 		private void ItemClick(object sender, EventArgs e)
 			{
-			if ((LstGrid.RowItems.Count > LstGrid.SelectedIndex)&&
+			if ((LstGrid.SelectedIndex > -1)&&
+				(LstGrid.RowItems.Count > LstGrid.SelectedIndex)&&
 				(LstGrid.RowItems[LstGrid.SelectedIndex].obj != null)&&
 				(LstGrid.RowItems[LstGrid.SelectedIndex].obj is yTrain))
 			{
@@ -607,6 +615,7 @@ namespace ySchElTrain
 				MinuteBefore	= frm.BeforeMinute;
 				MinuteAfter		= frm.AfterMinute;
 			}
+			frm.Dispose();
 		}
 
 		private void miNow_Click(object sender, System.EventArgs e)
@@ -629,6 +638,7 @@ namespace ySchElTrain
 				// The chosen time is shown in the menu text as a reminder of the active filter.
 				miTrainByTime.Text	= "Время (" + dlg.Time.TimeOfDay.ToString() + ")...";
 			}
+			dlg.Dispose();
 		}
 
 	}

@@ -94,6 +94,8 @@ namespace ySchElTrain.Tests
 
 			Assert.Equal("\nУстановите\nпункты А и Б", Ui.Rows(Ui.Grid(form)));
 			Assert.Equal(other, Setting("common", "last_open_file"));
+			Ui.Menu(form, "miShowAll");
+			Assert.DoesNotContain("Москва", Ui.Rows(Ui.Grid(form)));
 		}
 
 		[Fact]

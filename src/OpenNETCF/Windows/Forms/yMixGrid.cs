@@ -298,6 +298,7 @@ namespace OpenNETCF.Windows.Forms
 							Image bmp = imageList.Images[cell.ImageIndex];
 							if(bmp != null)
 							{
+								imageAttr.Dispose();
 								imageAttr = new ImageAttributes();
 								imageAttr.SetColorKey(this.BackgroundImageColor(bmp), BackgroundImageColor(bmp));
 
@@ -326,9 +327,9 @@ namespace OpenNETCF.Windows.Forms
 					
 						SizeF size = e.Graphics.MeasureString(cell.Text, currentFont);
 					
-						if(size.Height > this.ItemHeight)
+						if(size.Height > this.ItemHeight && item.Font.Size != this.ItemHeight - 5)
 						{
-							// When text is taller than the row, the row font is rebuilt at
+							// When text is taller than the row, the row font is rebuilt once at
 							// ItemHeight minus 5 points, and this takes effect on the next paint.
 							item.Font = new Font(currentFont.Name, this.ItemHeight - 5, item.Font.Style);
 						}
@@ -373,6 +374,7 @@ namespace OpenNETCF.Windows.Forms
 						}
 
 					}
+					if(itemTextBrush != tempit) itemTextBrush.Dispose();
 				}
 
 				// No divider is drawn after the last cell; the bottom line closes the row below.
@@ -383,6 +385,7 @@ namespace OpenNETCF.Windows.Forms
 						item.CellItems[j].width + width_offset, e.Bounds.Bottom);
 				}
 			}
+			tempit.Dispose();
 
 			if(showLines)
 			{
@@ -426,9 +429,11 @@ namespace OpenNETCF.Windows.Forms
 		private Color BackgroundImageColor(Image image)
 		{
 			// The top-left pixel of the image is taken as the transparent colour key.
-			Bitmap bitmap = new Bitmap(image);
-			Color color = bitmap.GetPixel(0, 0); 
-			return color;
+			using(Bitmap bitmap = new Bitmap(image))
+			{
+				Color color = bitmap.GetPixel(0, 0); 
+				return color;
+			}
 		}
 
 		private int GetItemHeight()
@@ -438,7 +443,7 @@ namespace OpenNETCF.Windows.Forms
 				if(!wrapText)
 					return Math.Max((int)g.MeasureString("A", Font).Height, ItemHeight);
 				else
-					return 2 * Math.Max((int)g.MeasureString("A", Font).Height, ItemHeight);
+					return Math.Max(2 * (int)g.MeasureString("A", Font).Height, ItemHeight);
 			}
 		}
 
@@ -453,12 +458,16 @@ namespace OpenNETCF.Windows.Forms
 
 		protected override object BuildItemForRow(object row)
 		{
+			string text;
 			if(DisplayMember != null && DisplayMember != "")
-				m_properties[DisplayMember].GetValue(row).ToString();
+				text = m_properties[DisplayMember].GetValue(row).ToString();
 			else
-				row.ToString();
+				text = row.ToString();
 
-			return itemList.Add((yMixRowItem)row);
+			yMixRowItem item = new yMixRowItem();
+			item.obj = row;
+			item.CellItems.Add(text);
+			return itemList.Add(item);
 		}
 	}
 }
