@@ -300,7 +300,8 @@ namespace OpenNETCF.Windows.Forms
 							{
 								imageAttr.Dispose();
 								imageAttr = new ImageAttributes();
-								imageAttr.SetColorKey(this.BackgroundImageColor(bmp), BackgroundImageColor(bmp));
+								Color colorKey = this.BackgroundImageColor(bmp);
+								imageAttr.SetColorKey(colorKey, colorKey);
 
 								int image_width = bmp.Width;
 								int image_height = bmp.Height;
