@@ -21,19 +21,19 @@ namespace ySchElTrain
 		private System.Windows.Forms.ContextMenu mnSelectTime;
 		private System.Windows.Forms.MenuItem miNeighb;
 		private System.Windows.Forms.MainMenu mainMenu;
-		private System.Windows.Forms.MenuItem menuItem1;
+		private System.Windows.Forms.MenuItem miSettings;
 		private System.Windows.Forms.MenuItem miExit;
 		private System.Windows.Forms.MenuItem miAB;
-		private System.Windows.Forms.MenuItem menuItem2;
+		private System.Windows.Forms.MenuItem miFile;
 		private System.Windows.Forms.MenuItem miOpen;
-		private System.Windows.Forms.MenuItem menuItem3;
+		private System.Windows.Forms.MenuItem miFilter;
 		private System.Windows.Forms.MenuItem miNow;
 
 		private yETrDoc				m_eTrDoc;
 		public  Font				m_defaultGridFont;
 		private yXMLAppSettings		m_AppSettings;
 		private System.Windows.Forms.MenuItem miNow_Settings;
-		private System.Windows.Forms.MenuItem menuItem5;
+		private System.Windows.Forms.MenuItem miSeparator;
 		private System.Windows.Forms.MenuItem miShowAll;
 		private System.Windows.Forms.MenuItem miTrainByTime;
 
@@ -118,16 +118,16 @@ namespace ySchElTrain
 			this.mnSelectTime = new System.Windows.Forms.ContextMenu();
 			this.miNeighb = new System.Windows.Forms.MenuItem();
 			this.mainMenu = new System.Windows.Forms.MainMenu();
-			this.menuItem2 = new System.Windows.Forms.MenuItem();
+			this.miFile = new System.Windows.Forms.MenuItem();
 			this.miOpen = new System.Windows.Forms.MenuItem();
 			this.miExit = new System.Windows.Forms.MenuItem();
-			this.menuItem1 = new System.Windows.Forms.MenuItem();
+			this.miSettings = new System.Windows.Forms.MenuItem();
 			this.miAB = new System.Windows.Forms.MenuItem();
-			this.menuItem3 = new System.Windows.Forms.MenuItem();
+			this.miFilter = new System.Windows.Forms.MenuItem();
 			this.miShowAll = new System.Windows.Forms.MenuItem();
 			this.miTrainByTime = new System.Windows.Forms.MenuItem();
 			this.miNow = new System.Windows.Forms.MenuItem();
-			this.menuItem5 = new System.Windows.Forms.MenuItem();
+			this.miSeparator = new System.Windows.Forms.MenuItem();
 			this.miNow_Settings = new System.Windows.Forms.MenuItem();
 			// 
 			// openFileDlg
@@ -153,14 +153,14 @@ namespace ySchElTrain
 			// 
 			// mainMenu
 			// 
-			this.mainMenu.MenuItems.Add(this.menuItem2);
-			this.mainMenu.MenuItems.Add(this.menuItem1);
+			this.mainMenu.MenuItems.Add(this.miFile);
+			this.mainMenu.MenuItems.Add(this.miSettings);
 			// 
-			// menuItem2
+			// miFile
 			// 
-			this.menuItem2.MenuItems.Add(this.miOpen);
-			this.menuItem2.MenuItems.Add(this.miExit);
-			this.menuItem2.Text = "Файл";
+			this.miFile.MenuItems.Add(this.miOpen);
+			this.miFile.MenuItems.Add(this.miExit);
+			this.miFile.Text = "Файл";
 			// 
 			// miOpen
 			// 
@@ -172,25 +172,25 @@ namespace ySchElTrain
 			this.miExit.Text = "Выход";
 			this.miExit.Click += new System.EventHandler(this.miExit_Click);
 			// 
-			// menuItem1
+			// miSettings
 			// 
-			this.menuItem1.MenuItems.Add(this.miAB);
-			this.menuItem1.MenuItems.Add(this.menuItem3);
-			this.menuItem1.Text = "Настройка";
+			this.miSettings.MenuItems.Add(this.miAB);
+			this.miSettings.MenuItems.Add(this.miFilter);
+			this.miSettings.Text = "Настройка";
 			// 
 			// miAB
 			// 
 			this.miAB.Text = "А -> Б";
 			this.miAB.Click += new System.EventHandler(this.miAB_Click);
 			// 
-			// menuItem3
+			// miFilter
 			// 
-			this.menuItem3.MenuItems.Add(this.miShowAll);
-			this.menuItem3.MenuItems.Add(this.miTrainByTime);
-			this.menuItem3.MenuItems.Add(this.miNow);
-			this.menuItem3.MenuItems.Add(this.menuItem5);
-			this.menuItem3.MenuItems.Add(this.miNow_Settings);
-			this.menuItem3.Text = "Фильтр";
+			this.miFilter.MenuItems.Add(this.miShowAll);
+			this.miFilter.MenuItems.Add(this.miTrainByTime);
+			this.miFilter.MenuItems.Add(this.miNow);
+			this.miFilter.MenuItems.Add(this.miSeparator);
+			this.miFilter.MenuItems.Add(this.miNow_Settings);
+			this.miFilter.Text = "Фильтр";
 			// 
 			// miShowAll
 			// 
@@ -207,9 +207,9 @@ namespace ySchElTrain
 			this.miNow.Text = "В ближайшее время";
 			this.miNow.Click += new System.EventHandler(this.miNow_Click);
 			// 
-			// menuItem5
+			// miSeparator
 			// 
-			this.menuItem5.Text = "-";
+			this.miSeparator.Text = "-";
 			// 
 			// miNow_Settings
 			// 
