@@ -61,17 +61,16 @@ namespace ySchElTrain
 
 			m_AppSettings					= new yXMLAppSettings(System.Reflection.Assembly.GetExecutingAssembly().Location + ".xml");
 			string strPointMinuteBefore		= m_AppSettings.GetNamedValue("common", "point_before",	true);
-			string strPointMimuteAfter		= m_AppSettings.GetNamedValue("common", "point_after",	true);
+			string strPointMinuteAfter		= m_AppSettings.GetNamedValue("common", "point_after",	true);
 			// Both values are parsed first, so a bad value in either leaves both defaults (60 and
 			// 120) unchanged. Assigning through the properties writes the values back to the
 			// settings file.
 			try
 			{
-				int f;
-				f	= int.Parse(strPointMinuteBefore);
-				f	= int.Parse(strPointMimuteAfter);
-				MinuteBefore	= int.Parse(strPointMinuteBefore);
-				MinuteAfter		= int.Parse(strPointMimuteAfter);
+				int iBefore		= int.Parse(strPointMinuteBefore);
+				int iAfter		= int.Parse(strPointMinuteAfter);
+				MinuteBefore	= iBefore;
+				MinuteAfter		= iAfter;
 			}
 			catch{};
 		}
@@ -272,9 +271,9 @@ namespace ySchElTrain
 					m_eTrDoc		= eTrDoc;
 					// Saved stations are keyed by the file name without extension, so each
 					// timetable file remembers its own pair A and B.
-					string strTmp	= Path.GetFileNameWithoutExtension(strFileName);
-					string strA		= m_AppSettings.GetNamedValue(strTmp, "point_a", true);
-					string strB		= m_AppSettings.GetNamedValue(strTmp, "point_b", true);
+					string strBlock	= Path.GetFileNameWithoutExtension(strFileName);
+					string strA		= m_AppSettings.GetNamedValue(strBlock, "point_a", true);
+					string strB		= m_AppSettings.GetNamedValue(strBlock, "point_b", true);
 					// If either saved station is absent from this file, a prompt to set A and B is
 					// shown instead of trains and the file's own saved pair becomes current. The load
 					// still counts as a success, so the file is remembered.
@@ -390,7 +389,7 @@ namespace ySchElTrain
 		/// Returns without adding a row when the train does not stop at both stations as
 		/// GetPointsAB requires, so the two row builders may add nothing for such a train.
 		/// </summary>
-		protected void AddRowTrain1(yTrain train, string strPointA, string strPointB, Color backColor)
+		protected void AddRowTrainDeparture(yTrain train, string strPointA, string strPointB, Color backColor)
 			{
 			yTrainPoint ptA, ptB;
 			if (!train.GetPointsAB(strPointA, strPointB, out ptA, out ptB))
@@ -412,7 +411,7 @@ namespace ySchElTrain
 			LstGrid.RowItems.Add(rowItem);
 			}
 
-		protected void AddRowTrain2(yTrain train, string strPointA, string strPointB, Color backColor)
+		protected void AddRowTrainArrival(yTrain train, string strPointA, string strPointB, Color backColor)
 			{
 			yTrainPoint ptA, ptB;
 			if (!train.GetPointsAB(strPointA, strPointB, out ptA, out ptB))
@@ -455,8 +454,8 @@ namespace ySchElTrain
 				{
 					if (!bFilterNeigb)
 					{
-						AddRowTrain1(train, strPointA, strPointB, Color.Yellow);
-						AddRowTrain2(train, strPointA, strPointB, LstGrid.BackColor);
+						AddRowTrainDeparture(train, strPointA, strPointB, Color.Yellow);
+						AddRowTrainArrival(train, strPointA, strPointB, LstGrid.BackColor);
 					}
 					else
 					{
@@ -467,17 +466,17 @@ namespace ySchElTrain
 						// before and after dtTime. A train is kept when it leaves within
 						// m_MinuteBefore minutes before or m_MinuteAfter minutes after. With the
 						// defaults and dtTime 12:00, departures from 11:00 to 14:00 are shown.
-						int m1					= yTrainPoint.GetMinuteLess(ptStart.StartTime, dtTime);
-						int m2					= yTrainPoint.GetMinuteMore(ptStart.StartTime, dtTime);
-						if (m1 <= m_MinuteBefore)
+						int iMinBefore			= yTrainPoint.GetMinuteLess(ptStart.StartTime, dtTime);
+						int iMinAfter			= yTrainPoint.GetMinuteMore(ptStart.StartTime, dtTime);
+						if (iMinBefore <= m_MinuteBefore)
 						{
-							AddRowTrain1(train, strPointA, strPointB, Color.Yellow);
-							AddRowTrain2(train, strPointA, strPointB, LstGrid.BackColor);
+							AddRowTrainDeparture(train, strPointA, strPointB, Color.Yellow);
+							AddRowTrainArrival(train, strPointA, strPointB, LstGrid.BackColor);
 						}
-						else if (m2 <= m_MinuteAfter)
+						else if (iMinAfter <= m_MinuteAfter)
 						{
-							AddRowTrain1(train, strPointA, strPointB, Color.Yellow);
-							AddRowTrain2(train, strPointA, strPointB, LstGrid.BackColor);
+							AddRowTrainDeparture(train, strPointA, strPointB, Color.Yellow);
+							AddRowTrainArrival(train, strPointA, strPointB, LstGrid.BackColor);
 						}
 					}
 				}
@@ -487,23 +486,23 @@ namespace ySchElTrain
 					{
 					if (!bFilterNeigb)
 					{
-						AddRowTrain1(train, strPointB, strPointA, Color.Yellow);
-						AddRowTrain2(train, strPointB, strPointA, LstGrid.BackColor);
+						AddRowTrainDeparture(train, strPointB, strPointA, Color.Yellow);
+						AddRowTrainArrival(train, strPointB, strPointA, LstGrid.BackColor);
 					}
 					else
 					{
 						yTrainPoint ptStart		= train.m_aPoints[train.GetPointIndex(strPointB)] as yTrainPoint;
-						int m1					= yTrainPoint.GetMinuteLess(ptStart.StartTime, dtTime);
-						int m2					= yTrainPoint.GetMinuteMore(ptStart.StartTime, dtTime);
-						if (m1 <= m_MinuteBefore)
+						int iMinBefore			= yTrainPoint.GetMinuteLess(ptStart.StartTime, dtTime);
+						int iMinAfter			= yTrainPoint.GetMinuteMore(ptStart.StartTime, dtTime);
+						if (iMinBefore <= m_MinuteBefore)
 						{
-							AddRowTrain1(train, strPointB, strPointA, Color.Yellow);
-							AddRowTrain2(train, strPointB, strPointA, LstGrid.BackColor);
+							AddRowTrainDeparture(train, strPointB, strPointA, Color.Yellow);
+							AddRowTrainArrival(train, strPointB, strPointA, LstGrid.BackColor);
 						}
-						else if (m2 <= m_MinuteAfter)
+						else if (iMinAfter <= m_MinuteAfter)
 						{
-							AddRowTrain1(train, strPointB, strPointA, Color.Yellow);
-							AddRowTrain2(train, strPointB, strPointA, LstGrid.BackColor);
+							AddRowTrainDeparture(train, strPointB, strPointA, Color.Yellow);
+							AddRowTrainArrival(train, strPointB, strPointA, LstGrid.BackColor);
 						}
 					}
 					}
@@ -591,9 +590,9 @@ namespace ySchElTrain
 			{
 				// Stations are saved under the current file's base name, matching the key that
 				// OpenFile reads.
-				string strTmp		= Path.GetFileNameWithoutExtension(m_eTrDoc.FileName);
-				m_AppSettings.SetNamedValue(strTmp,	"point_a",			strA);
-				m_AppSettings.SetNamedValue(strTmp,	"point_b",			strB);
+				string strBlock		= Path.GetFileNameWithoutExtension(m_eTrDoc.FileName);
+				m_AppSettings.SetNamedValue(strBlock,	"point_a",			strA);
+				m_AppSettings.SetNamedValue(strBlock,	"point_b",			strB);
 				m_AppSettings.Save();
 
 				UpdateView(strA, strB, DateTime.Now, false);
