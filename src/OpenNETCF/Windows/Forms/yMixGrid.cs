@@ -251,7 +251,7 @@ namespace OpenNETCF.Windows.Forms
 
 			int width_offset=0;
 
-			Brush tempit = itemTextBrush;
+			Brush rowTextBrush = itemTextBrush;
 
 			for(int j= 0; j<item.CellItems.Count; j++)
 			{
@@ -259,7 +259,7 @@ namespace OpenNETCF.Windows.Forms
 
 				// Each cell starts from the row brush; a cell ForeColor replaces it for that cell
 				// only.
-				itemTextBrush = tempit;
+				itemTextBrush = rowTextBrush;
 				if(cell!=null)
 				{
 					if(cell.Font!=null)currentFont = cell.Font;
@@ -284,11 +284,11 @@ namespace OpenNETCF.Windows.Forms
 
 					if(cell.BackColor != Color.Empty && e.State!=DrawItemState.Selected)
 					{
-						Brush custom_bkcolor = new SolidBrush(cell.BackColor);
+						Brush cellBackBrush = new SolidBrush(cell.BackColor);
 						Rectangle rcb = new Rectangle(drawRect.X-1, drawRect.Y + 1, 
 							drawRect.Width+1, drawRect.Height - 1);
-						e.Graphics.FillRectangle(custom_bkcolor, rcb);
-						custom_bkcolor.Dispose();
+						e.Graphics.FillRectangle(cellBackBrush, rcb);
+						cellBackBrush.Dispose();
 					}
 
 					if(item.CellItems.Contains(j+1))
@@ -337,7 +337,7 @@ namespace OpenNETCF.Windows.Forms
 
 						string drawString = cell.Text;
 
-						if((float)drawRect.Width < size.Width + drawRect.X)
+						if(drawRect.Width < size.Width + drawRect.X)
 						{
 							if(j == item.CellItems.Count-1)
 							{
@@ -353,14 +353,14 @@ namespace OpenNETCF.Windows.Forms
 
 						if(this.wrapText)
 						{
-							e.Graphics.DrawString(drawString, currentFont, itemTextBrush, (RectangleF)drawRect);
+							e.Graphics.DrawString(drawString, currentFont, itemTextBrush, drawRect);
 						}
 						else
 						{
 							int iWidth = 0;
 							if(j==item.CellItems.Count-1)
 							{
-								iWidth = (int)this.Width - width_offset + DRAW_OFFSET;
+								iWidth = this.Width - width_offset + DRAW_OFFSET;
 							}
 							else
 							{
@@ -375,7 +375,7 @@ namespace OpenNETCF.Windows.Forms
 						}
 
 					}
-					if(itemTextBrush != tempit) itemTextBrush.Dispose();
+					if(itemTextBrush != rowTextBrush) itemTextBrush.Dispose();
 				}
 
 				// No divider is drawn after the last cell; the bottom line closes the row below.
@@ -386,7 +386,7 @@ namespace OpenNETCF.Windows.Forms
 						item.CellItems[j].width + width_offset, e.Bounds.Bottom);
 				}
 			}
-			tempit.Dispose();
+			rowTextBrush.Dispose();
 
 			if(showLines)
 			{
@@ -432,8 +432,7 @@ namespace OpenNETCF.Windows.Forms
 			// The top-left pixel of the image is taken as the transparent colour key.
 			using(Bitmap bitmap = new Bitmap(image))
 			{
-				Color color = bitmap.GetPixel(0, 0); 
-				return color;
+				return bitmap.GetPixel(0, 0);
 			}
 		}
 
