@@ -59,11 +59,11 @@ namespace ySchElTrain
 		
 			// Only children of the root named "items" are read; each of their children is one
 			// train.
-			foreach(XmlNode node1 in xmlDoc.DocumentElement.ChildNodes)
+			foreach(XmlNode nodeBlock in xmlDoc.DocumentElement.ChildNodes)
 			{
-				if(node1.Name.CompareTo("items")==0)
+				if(nodeBlock.Name.CompareTo("items")==0)
 				{
-					foreach(XmlNode node in node1.ChildNodes)
+					foreach(XmlNode node in nodeBlock.ChildNodes)
 					{
 						// A missing id, name, mode, from or to attribute, or an id that is not an
 						// integer, throws out of Load, and trains already added stay in the list.
